@@ -1,0 +1,11 @@
+namespace Welrodex.Magick.Q8
+{
+    public enum MagickFunction
+    {
+        UndefinedFunction,
+        PolynomialFunction,
+        SinusoidFunction,
+        ArcsinFunction,
+        ArctanFunction
+    }
+}

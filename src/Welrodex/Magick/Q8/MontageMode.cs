@@ -1,0 +1,10 @@
+namespace Welrodex.Magick.Q8
+{
+    public enum MontageMode
+    {
+        UndefinedMode,
+        FrameMode,
+        UnframeMode,
+        ConcatenateMode
+    }
+}

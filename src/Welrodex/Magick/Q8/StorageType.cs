@@ -1,0 +1,14 @@
+namespace Welrodex.Magick.Q8
+{
+    public enum StorageType
+    {
+        UndefinedPixel,
+        CharPixel,
+        DoublePixel,
+        FloatPixel,
+        IntegerPixel,
+        LongPixel,
+        QuantumPixel,
+        ShortPixel
+    }
+}
