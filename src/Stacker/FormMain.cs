@@ -256,12 +256,14 @@ namespace Stacker {
         /// <param name="e"></param>
         private void FormMain_Load(object sender, EventArgs e) {
             // Applies the saved ExpandForm state at load, overriding the designer's size. It also
-            // sets the Tag so that the next click toggles from the matching state.
+            // sets the Tag and the arrow so that the next click toggles from the matching state.
             if (Settings.Default.ExpandForm) {
                 btnExpand.Tag = EXPAND_TAG;
+                btnExpand.Text = "▲";
                 SetBounds(0, 0, this.Width, EXPAND_FORM_H, BoundsSpecified.Height);
             } else {
                 btnExpand.Tag = SHRINK_TAG;
+                btnExpand.Text = "▼";
                 SetBounds(0, 0, this.Width, SHRINK_FORM_H, BoundsSpecified.Height);
             }
         }
