@@ -27,14 +27,6 @@ namespace Stacker.Tests
             wand.Destroy();
         }
 
-        // 2x1 の赤・青の画像を作る
-        private static MagickWandHandle RedBlue()
-        {
-            MagickWandHandle w = Wand.NewMagickWand();
-            Assert.IsTrue(Wand.MagickConstituteImage(w, 2, 1, "RGB", StorageType.CharPixel, new byte[] { 255, 0, 0, 0, 0, 255 }));
-            return w;
-        }
-
         [Test]
         public void HandlesAndErrors()
         {
