@@ -139,13 +139,15 @@ namespace Stacker.Tests
             Assert.IsTrue(Wand.MagickGetImagePixels(w, 0, 0, 2, 1, "RGB", StorageType.IntegerPixel, ints));
             Assert.AreEqual(uint.MaxValue, ints[0]);
             ulong[] longs = new ulong[6];
-            Assert.IsTrue(Wand.MagickGetAuthenticPixels(w, 1, 0, 1, 1, "B", StorageType.LongPixel, longs));
-            Assert.AreNotEqual(0UL, longs[0]);
-            Assert.AreEqual(0UL, longs[1]);
+            Assert.IsTrue(Wand.MagickExportImagePixels(w, 0, 0, 2, 1, "RGB", StorageType.LongPixel, longs));
+            CollectionAssert.AreEqual(new ulong[] { 65535UL * 65537, 0, 0, 0, 0, 65535UL * 65537 }, longs);
             float[] floats = new float[6];
             Assert.IsTrue(Wand.MagickExportImagePixels(w, 0, 0, 2, 1, "RGB", StorageType.FloatPixel, floats));
             Assert.AreEqual(1f, floats[0]);
 
+            Assert.IsTrue(Wand.MagickImportImagePixels(w, 0, 0, 1, 1, "RGB", StorageType.LongPixel, new ulong[] { 2570UL * 65537, 5140UL * 65537, 0 }));
+            Assert.IsTrue(Wand.MagickExportImagePixels(w, 0, 0, 1, 1, "RGB", StorageType.ShortPixel, shorts));
+            CollectionAssert.AreEqual(new ushort[] { 2570, 5140, 0 }, new[] { shorts[0], shorts[1], shorts[2] });
             double[] grey = { 0.5, 0.5, 0.5 };
             Assert.IsTrue(Wand.MagickImportImagePixels(w, 0, 0, 1, 1, "RGB", StorageType.DoublePixel, grey));
             Assert.IsTrue(Wand.MagickSetImagePixels(w, 1, 0, 1, 1, "G", StorageType.CharPixel, new byte[] { 255 }));

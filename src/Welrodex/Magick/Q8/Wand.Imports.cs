@@ -1,7 +1,8 @@
 /*
  * 各ラッパーが呼び出す MagickWand C API のインポート宣言。ハンドルは IntPtr で渡し、C の
  * size_t / ssize_t は 64 ビットで宣言する。ラッパーが 32 ビットの ref uint を size_t * に渡す
- * 関数は、64 ビットの一時変数で受けてから書き戻す中継メソッドを通す。
+ * 関数は、64 ビットの一時変数で受けてから書き戻す中継メソッドを通す。ulong[] の画素配列は、
+ * 32 ビットの LongPixel の標本に写し替える中継メソッドを通す。
  */
 using System;
 using System.Runtime.InteropServices;
@@ -137,9 +138,6 @@ namespace Welrodex.Magick.Q8
         private static extern bool MagickConstituteImage_dll(IntPtr wand, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, uint[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickConstituteImage", CallingConvention = CallingConvention.Cdecl)]
-        private static extern bool MagickConstituteImage_dll(IntPtr wand, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels);
-
-        [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickConstituteImage", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickConstituteImage_dll(IntPtr wand, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, float[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickConstituteImage", CallingConvention = CallingConvention.Cdecl)]
@@ -200,9 +198,6 @@ namespace Welrodex.Magick.Q8
         private static extern bool MagickExportImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, uint[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickExportImagePixels", CallingConvention = CallingConvention.Cdecl)]
-        private static extern bool MagickExportImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels);
-
-        [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickExportImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickExportImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, float[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickExportImagePixels", CallingConvention = CallingConvention.Cdecl)]
@@ -237,9 +232,6 @@ namespace Welrodex.Magick.Q8
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickExportImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickGetAuthenticPixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, uint[] pixels);
-
-        [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickExportImagePixels", CallingConvention = CallingConvention.Cdecl)]
-        private static extern bool MagickGetAuthenticPixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickExportImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickGetAuthenticPixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, float[] pixels);
@@ -300,9 +292,6 @@ namespace Welrodex.Magick.Q8
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickGetImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickGetImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, uint[] pixels);
-
-        [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickGetImagePixels", CallingConvention = CallingConvention.Cdecl)]
-        private static extern bool MagickGetImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickGetImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickGetImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, float[] pixels);
@@ -368,9 +357,6 @@ namespace Welrodex.Magick.Q8
         private static extern bool MagickImportImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, uint[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickImportImagePixels", CallingConvention = CallingConvention.Cdecl)]
-        private static extern bool MagickImportImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels);
-
-        [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickImportImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickImportImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, float[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickImportImagePixels", CallingConvention = CallingConvention.Cdecl)]
@@ -432,9 +418,6 @@ namespace Welrodex.Magick.Q8
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickImportImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickQueueAuthenticPixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, uint[] pixels);
-
-        [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickImportImagePixels", CallingConvention = CallingConvention.Cdecl)]
-        private static extern bool MagickQueueAuthenticPixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickImportImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickQueueAuthenticPixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, float[] pixels);
@@ -501,9 +484,6 @@ namespace Welrodex.Magick.Q8
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickSetImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickSetImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, uint[] pixels);
-
-        [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickSetImagePixels", CallingConvention = CallingConvention.Cdecl)]
-        private static extern bool MagickSetImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels);
 
         [DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickSetImagePixels", CallingConvention = CallingConvention.Cdecl)]
         private static extern bool MagickSetImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, float[] pixels);
@@ -598,6 +578,57 @@ namespace Welrodex.Magick.Q8
         private static IntPtr MagickQueryFormats_dll(IntPtr pattern, ref UInt32 number_formats)
         {
             return WithSize(ref number_formats, (ref UInt64 size) => MagickQueryFormats_dll(pattern, ref size));
+        }
+
+        private delegate bool SampleCall(uint[] samples);
+
+        // LongPixel の標本は 32 ビットなので、ulong[] は同じ長さの 32 ビットの一時配列を通す。
+        // 書き込みの前に一時配列へ写し、読み出しの後に ulong[] へ写し戻す
+        private static bool WithSamples(ulong[] pixels, bool read, SampleCall call)
+        {
+            uint[] samples = Array.ConvertAll(pixels, pixel => (uint)pixel);
+            bool result = call(samples);
+            if (read)
+            {
+                for (int i = 0; i < pixels.Length; i++)
+                    pixels[i] = samples[i];
+            }
+            return result;
+        }
+
+        private static bool MagickConstituteImage_dll(IntPtr wand, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels)
+        {
+            return WithSamples(pixels, false, samples => MagickConstituteImage_dll(wand, columns, rows, map, storage, samples));
+        }
+
+        private static bool MagickExportImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels)
+        {
+            return WithSamples(pixels, true, samples => MagickExportImagePixels_dll(wand, x, y, columns, rows, map, storage, samples));
+        }
+
+        private static bool MagickGetAuthenticPixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels)
+        {
+            return WithSamples(pixels, true, samples => MagickGetAuthenticPixels_dll(wand, x, y, columns, rows, map, storage, samples));
+        }
+
+        private static bool MagickGetImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels)
+        {
+            return WithSamples(pixels, true, samples => MagickGetImagePixels_dll(wand, x, y, columns, rows, map, storage, samples));
+        }
+
+        private static bool MagickImportImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels)
+        {
+            return WithSamples(pixels, false, samples => MagickImportImagePixels_dll(wand, x, y, columns, rows, map, storage, samples));
+        }
+
+        private static bool MagickQueueAuthenticPixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels)
+        {
+            return WithSamples(pixels, false, samples => MagickQueueAuthenticPixels_dll(wand, x, y, columns, rows, map, storage, samples));
+        }
+
+        private static bool MagickSetImagePixels_dll(IntPtr wand, Int64 x, Int64 y, UInt64 columns, UInt64 rows, IntPtr map, StorageType storage, ulong[] pixels)
+        {
+            return WithSamples(pixels, false, samples => MagickSetImagePixels_dll(wand, x, y, columns, rows, map, storage, samples));
         }
     }
 }
