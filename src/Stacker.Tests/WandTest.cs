@@ -251,8 +251,9 @@ namespace Stacker.Tests
             Assert.AreEqual(65535, statistics[(int)ChannelType.RedChannel].maxima, 1);
 
             int calls = 0;
-            MagickProgressMonitor monitor = (text, offset, span, client) => { calls++; return true; };
-            Wand.MagickSetImageProgressMonitor(wand, monitor, IntPtr.Zero);
+            Wand.MagickSetImageProgressMonitor(wand, (text, offset, span, client) => { calls++; return true; }, IntPtr.Zero);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Assert.IsTrue(Wand.MagickFunctionImageChannel(wand, ChannelType.BlueChannel, MagickFunction.PolynomialFunction, 1, new double[] { 0 }));
             Assert.IsTrue(Wand.MagickFunctionImage(wand, MagickFunction.PolynomialFunction, 1, new double[] { 0.5 }));
             Assert.Greater(calls, 0);

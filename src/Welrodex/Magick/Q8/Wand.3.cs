@@ -1078,6 +1078,8 @@ namespace Welrodex.Magick.Q8
 			if (progress_monitor != null)
 			{
 				progress_monitortmp = Marshal.GetFunctionPointerForDelegate (progress_monitor);
+				// 画像（とその複製）が後から呼び出すので、デリゲートは解放せずプロセスの間保持する
+				GCHandle.Alloc (progress_monitor);
 			}
 			tmp = MagickSetImageProgressMonitor_dll(wand, progress_monitortmp, client_data);
 			if (tmp != IntPtr.Zero)

@@ -555,6 +555,7 @@ namespace Welrodex.Magick.Q8
             }
 
             result = DuplexTransferPixelViewIterator_dll(source, duplex, destination, transfer_del_ptr, context);
+            GC.KeepAlive(transfer);
 
 
             return result;
@@ -599,6 +600,7 @@ namespace Welrodex.Magick.Q8
             }
 
             result = GetPixelViewIterator_dll(source, get_del_ptr, context);
+            GC.KeepAlive(get);
 
 
             return result;
