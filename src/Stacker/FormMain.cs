@@ -202,6 +202,7 @@ namespace Stacker {
                 }
                 dlgProgress.Dispose();
             }
+            saveFileDialog1.Dispose();
         }
 
         /// <summary>
