@@ -54,15 +54,9 @@ namespace Stacker.Tests
             return wand;
         }
 
-        [Test]
-        public void StacksFolderIntoLayeredPsd()
+        // 処理が終わったら [OK] を押す
+        private static void RunToOK(FormProgress dialog)
         {
-            WriteImage("b.png", 255, 255, 255, 255, 0, 0);
-            WriteImage("A.bmp", 0, 0, 0, 255, 255, 255);
-            File.WriteAllText(Path.Combine(sourceDir, "notes.txt"), "not an image");
-            FormProgress dialog = CreateDialog(1);
-            CollectionAssert.AreEqual(new[] { "A.bmp", "b.png" }, Array.ConvertAll(dialog.CreateImageFileList(), Path.GetFileName));
-
             ModalDriver.Drive(() =>
             {
                 Button ok = ModalDriver.Find<Button>(dialog, "btnOK");
@@ -72,6 +66,18 @@ namespace Stacker.Tests
             });
             Assert.AreEqual(DialogResult.OK, dialog.ShowDialog());
             dialog.Dispose();
+        }
+
+        [Test]
+        public void StacksFolderIntoLayeredPsd()
+        {
+            WriteImage("b.png", 255, 255, 255, 255, 0, 0);
+            WriteImage("A.bmp", 0, 0, 0, 255, 255, 255);
+            File.WriteAllText(Path.Combine(sourceDir, "notes.txt"), "not an image");
+            FormProgress dialog = CreateDialog(1);
+            CollectionAssert.AreEqual(new[] { "A.bmp", "b.png" }, Array.ConvertAll(dialog.CreateImageFileList(), Path.GetFileName));
+
+            RunToOK(dialog);
 
             MagickWandHandle missing = ReadPsdImage(destination, 3);
             StringAssert.Contains("InvalidImageIndex", missing.Exception.Message);
@@ -90,6 +96,30 @@ namespace Stacker.Tests
             Assert.IsTrue(Wand.MagickExportImagePixels(second, 0, 0, 2, 1, "A", StorageType.CharPixel, alpha));
             CollectionAssert.AreEqual(new byte[] { 0, 255 }, alpha);
             second.Destroy();
+        }
+
+        [Test]
+        public void MixedImagesKeepTheirColours()
+        {
+            WriteImage("a.png", 255, 0, 0, 0, 0, 255);
+            MagickWandHandle deep = Wand.NewMagickWand();
+            Assert.IsTrue(Wand.MagickConstituteImage(deep, 2, 1, "RGB", StorageType.ShortPixel, new ushort[] { 0, 65535, 0, 1000, 1000, 1000 }));
+            Assert.IsTrue(Wand.MagickWriteImages(deep, Path.Combine(sourceDir, "b.png"), true));
+            deep.Destroy();
+            WriteImage("c.png", 0, 0, 0, 255, 255, 255);
+            RunToOK(CreateDialog(0));
+
+            // ヘッダーの色モードは RGB (3)、統合画像は一番上のグレーの画像と同じ
+            Assert.AreEqual(3, File.ReadAllBytes(destination)[25]);
+            byte[][] expected = { new byte[] { 0, 0, 0, 255, 255, 255 }, new byte[] { 255, 0, 0, 0, 0, 255 }, new byte[] { 0, 255, 0, 4, 4, 4 }, new byte[] { 0, 0, 0, 255, 255, 255 } };
+            byte[] rgb = new byte[6];
+            for (int i = 0; i < expected.Length; i++)
+            {
+                MagickWandHandle image = ReadPsdImage(destination, i);
+                Assert.IsTrue(Wand.MagickExportImagePixels(image, 0, 0, 2, 1, "RGB", StorageType.CharPixel, rgb));
+                CollectionAssert.AreEqual(expected[i], rgb);
+                image.Destroy();
+            }
         }
 
         [Test]

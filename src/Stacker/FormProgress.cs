@@ -95,6 +95,10 @@ namespace Stacker {
                         if (OptionTransparent == 1 || OptionTransparent == 2) {
                             Wand.MagickTransparentPaintImage(image, color, 0.0, 0.0, false);
                         }
+                        // PSD の色形式と深さはファイルに 1 つなので、パレットやグレーや 16 ビットの画像も
+                        // 8 ビットの RGB（アルファ付き）にそろえる
+                        Wand.MagickSetImageType(image, ImageType.TrueColorMatteType);
+                        Wand.MagickSetImageDepth(image, 8);
                         Wand.MagickAddImage(layers, image);
                     } finally {
                         image.Destroy();
@@ -104,6 +108,8 @@ namespace Stacker {
                 // PSD は統合画像を先頭に、続けてレイヤーを持つ
                 Wand.MagickSetFirstIterator(layers);
                 psd = Wand.MagickMergeImageLayers(layers, ImageLayerMethod.FlattenLayer);
+                // 統合画像が無彩色でも PSD 全体をグレースケールで書かせない
+                Wand.MagickSetImageProperty(psd, "colorspace:auto-grayscale", "false");
                 Wand.MagickAddImage(psd, layers);
                 string workFile = Path.Combine(workDir, "stacker.psd");
                 if (!Wand.MagickWriteImages(psd, workFile, true)) {

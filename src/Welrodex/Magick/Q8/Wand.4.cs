@@ -1,6 +1,6 @@
 /*
  * Stacker がレイヤー付き PSD を作るのに使う呼び出し: ピクセルワンドとその色、透明化、
- * 画像の追加、レイヤーの統合、複数画像の書き出し。
+ * 画像の種類と深さ、画像の追加、レイヤーの統合、複数画像の書き出し。
  */
 using System;
 using System.Runtime.InteropServices;
@@ -15,6 +15,12 @@ namespace Welrodex.Magick.Q8
 
 		[DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickTransparentPaintImage", CallingConvention = CallingConvention.Cdecl)]
 		public static extern bool MagickTransparentPaintImage(MagickWandHandle wand, PixelWandHandle target, double alpha, double fuzz, bool invert);
+
+		[DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickSetImageType", CallingConvention = CallingConvention.Cdecl)]
+		public static extern bool MagickSetImageType(MagickWandHandle wand, ImageType image_type);
+
+		[DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickSetImageDepth", CallingConvention = CallingConvention.Cdecl)]
+		public static extern bool MagickSetImageDepth(MagickWandHandle wand, UInt64 depth);
 
 		[DllImport("CORE_RL_wand_.dll", EntryPoint = "MagickAddImage", CallingConvention = CallingConvention.Cdecl)]
 		public static extern bool MagickAddImage(MagickWandHandle wand, MagickWandHandle add_wand);
